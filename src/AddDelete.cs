@@ -207,7 +207,7 @@ public class AddDelete : MonoBehaviour {
                 // Every line equal to the row text is removed, so duplicates all go at once.
                 if (temp[i].Equals(EventSystem.current.currentSelectedGameObject.transform.parent.Find("txt_content").GetComponent<Text>().text))
                 {
-					gameManager._addRemoveARule(temp[i], isDare, false);
+					gameManager._addRemoveARule(temp[i], isDare, true);
 
 					if (isDare) {
 						gameManager.myOwnDares.Remove (temp[i]);

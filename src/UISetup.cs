@@ -496,9 +496,9 @@ public class UISetup : MonoBehaviour {
             bool found = false;
             foreach (string thr in myOwnTruths)
             {
-                for (int i = 0; i < truthShown.Count; i++)
+                for (int i = 0; i < thruth.Count; i++)
                 {
-                    if (!thruth[i].Equals(thr))
+                    if (thruth[i].Equals(thr) && !truthShown.Contains(i))
                     {
                         found = true;
                     }
@@ -554,9 +554,9 @@ public class UISetup : MonoBehaviour {
             bool found = false;
             foreach (string dar in myOwnDares)
             {
-                for (int i = 0; i < daresShown.Count; i++)
+                for (int i = 0; i < dare.Count; i++)
                 {
-                    if (!dare[i].Equals(dar))
+                    if (dare[i].Equals(dar) && !daresShown.Contains(i))
                     {
                         found = true;
                     }
@@ -1281,6 +1281,7 @@ if(playerName.Count> 0){
     {
         if (iskeyboardOpen == false)
         {
+            tempPlayerBtn = EventSystem.current.currentSelectedGameObject;
             nameFromKeyboard = "";
             keyboard = TouchScreenKeyboard.Open( ""+tempPlayerBtn.transform.parent.Find("InputField").Find("Text").GetComponent<Text>().text, TouchScreenKeyboardType.ASCIICapable);
             iskeyboardOpen = true;
