@@ -735,6 +735,7 @@ print(turnPerPlayer);
 	            {
 	                PlayerPrefs.SetInt("ShownPopUp", turnPerPlayer);
 	                popUpTryFree.transform.Find("img_middle").Find("btn_try").gameObject.SetActive(true);
+	                popUpTryFree.SetActive(true);
 	                StartCoroutine(LeaderboardRules.instance._doScale(popUpTryFree.GetComponent<RectTransform>(), new Vector3(1.1f, 1.1f, 1.1f), .3f));
 	            }
 	        }
