@@ -440,6 +440,7 @@ public class AddDelete : MonoBehaviour {
 
                     File.WriteAllLines(fileNameD, temp);
                 }
+                gameManager._addRemoveARule(oldChallenge, !isD, true);
 
                 //add the new one.
                 if (truthSide.GetComponent<Image>().enabled)
@@ -486,6 +487,8 @@ public class AddDelete : MonoBehaviour {
                     {
                         StartCoroutine(_addDataToDatabase(LeaderboardRules.instance.addARule_panel.transform.Find("panel_addARule").Find("InputField").GetComponent<InputField>().text, isD));
                         temp[i] = LeaderboardRules.instance.addARule_panel.transform.Find("panel_addARule").Find("InputField").GetComponent<InputField>().text;
+                        gameManager._addRemoveARule(oldChallenge, isD, true);
+                        gameManager._addRemoveARule(temp[i], isD, false);
                     }
                 }
 

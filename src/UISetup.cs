@@ -487,7 +487,7 @@ public class UISetup : MonoBehaviour {
         {
             //truth and Dare Manipulation
 
-            if (truthShown.Count == thruth.Count)
+            if (truthShown.Count >= thruth.Count)
             {
                 truthShown = new List<int>();
             }
@@ -546,7 +546,7 @@ public class UISetup : MonoBehaviour {
         }
         else
         {
-            if (daresShown.Count == dare.Count)
+            if (daresShown.Count >= dare.Count)
             {
                 daresShown = new List<int>();
             }

@@ -18,7 +18,7 @@ namespace SimpleJSON
 			}
 		}
 
-		/// <summary>The value as compact JSON text.</summary>
+		/// <summary>The value as the JSON text it was parsed from.</summary>
 		public override string ToString()
 		{
 			return Value.GetRawText();
