@@ -8,7 +8,6 @@ using UnityEngine.Purchasing;
 public class Purchaser : MonoBehaviour, IStoreListener
 {
 	public static IStoreController m_StoreController;
-	private static IExtensionProvider m_StoreExtensionProvider;
 
 	/// <summary>
 	/// Product id of the subscription in the store.
@@ -44,13 +43,12 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	}
 
 	/// <summary>
-	/// The store is ready: keeps its controller and extensions.
+	/// The store is ready: keeps its controller.
 	/// </summary>
 	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
 	{
-		Debug.Log("OnInitialized: PASS");
+		Debug.Log("Store ready");
 		m_StoreController = controller;
-		m_StoreExtensionProvider = extensions;
 	}
 
 	/// <summary>
@@ -58,6 +56,6 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	/// </summary>
 	public void OnInitializeFailed(InitializationFailureReason error)
 	{
-		Debug.Log("OnInitializeFailed InitializationFailureReason:" + error);
+		Debug.Log("Store not started: " + error);
 	}
 }
