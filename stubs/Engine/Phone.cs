@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		public static string productName
 		{
-			get { return "Truth or Dare"; }
+			get { return "Party game"; }
 		}
 
 		/// <summary>PHONE_LANGUAGE, a SystemLanguage name (English when unset, Unknown when not a name).</summary>
