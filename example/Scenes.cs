@@ -118,7 +118,7 @@ public static class Scenes
 		ui.image_rateUs = Add<Image>(ui.btn_rate.transform, "image_rateUs").gameObject;
 		ui.btn_removeAds1Hour = Btn(home, "btn_removeAds1Hour", () => ads._showRewardedVideo(0));
 		Leaves<Text>(f, ui.btn_removeAds1Hour.transform, "times");
-		Button packVal = Btn(home, "btn_packVal", f._ShowHideValentinePopUp);
+		Button packVal = Btn(home, "btn_packVal", ui._showSubscriptionBox);
 		Leaves<Text>(ui, packVal.transform, "txt_price");
 		Node(home, "btn_packValDONE", false).AddComponent<Image>();
 		ExtraBtn extra = Node(home, "btn_extraPack").AddComponent<ExtraBtn>();

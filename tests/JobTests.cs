@@ -169,6 +169,21 @@ public class JobTests : GameTest
         Assert.Equal(valentine, UI.thruth);
     }
 
+    // Valentine pack not bought: its price button opens the subscription box, and play keeps the base truths.
+    [Fact]
+    public void Packs_UnboughtValentineButtonOpensSubscription()
+    {
+        Launch("EN", "Hot");
+        var basic = UI.thruth.ToList();
+        Run("click " + Home + "btn_packVal", "click Canvas/_ValentinePopUp/btn_playVal", "wait 0.1");
+        Assert.True(Active(Box));
+        Assert.False(Active("Canvas/_ValentinePopUp"));
+        Run("click " + Box + "btn_close");
+        StartGame("Alice");
+        Assert.Equal(basic, UI.thruth);
+        Assert.All(Turns(5), truth => Assert.Contains(truth, basic));
+    }
+
     // Job 11: subscription box in French: texts, file price, rules box, close with an ad, IsFromGame reset on quit.
     [Fact]
     public void Subscription_BoxTextsRulesCloseAndQuit()
