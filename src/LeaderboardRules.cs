@@ -82,8 +82,9 @@ public class LeaderboardRules : MonoBehaviour
 			break;
 		case 3:
 			// Without the ExtraPack2017 flag set to 1, only three custom rules are allowed; the
-			// fourth attempt falls back to the list and shows the "onlythree" error.
-			if (PlayerPrefs.GetInt ("ExtraPack2017", 0) == 1 || AddDelete.instance._checkHowManyTorD () < 3) {
+			// fourth attempt to add falls back to the list and shows the "onlythree" error. An edit
+			// adds no rule, so it always opens the panel.
+			if (isEdit || PlayerPrefs.GetInt ("ExtraPack2017", 0) == 1 || AddDelete.instance._checkHowManyTorD () < 3) {
 				// When editing, the current text is kept so the rule being edited stays in the
 				// field.
 				if (isEdit == false) {

@@ -115,6 +115,27 @@ public class RuleTests : GameTest
         Assert.Equal(new[] { "Two" }, Lines("dare.txt"));
     }
 
+    // At three rules an edit opens with the rule's text and saves the new one; adding a fourth is still refused.
+    [Fact]
+    public void OwnRules_EditAtThreeRulesWithoutExtraPack()
+    {
+        Launch();
+        StartGame();
+        AddRule("Sing a song");
+        AddRule("Dance on a table");
+        AddRule("Hop on one foot", true);
+        Run("click " + Row + "btn_edit", "wait 0.5");
+        Assert.False(Active(Error));
+        Assert.Equal("Sing a song", Find(Form + "InputField").GetComponent<InputField>().text);
+        Run("type " + Form + "InputField Sing loudly", "click " + Form + "img_done");
+        Assert.Equal(new[] { "Sing loudly", "Dance on a table" }, Lines("truth.txt"));
+        Assert.Equal(new[] { "Hop on one foot" }, Lines("dare.txt"));
+        AddRule("Whistle");
+        Assert.True(Active(Error));
+        Assert.Equal("You can add up to three rules. Get the extra pack to add more.", Text(Error + "txt_messageError"));
+        Assert.Equal(new[] { "Sing loudly", "Dance on a table" }, Lines("truth.txt"));
+    }
+
     // A duplicate rule gets the "already added" error, a blank one adds nothing; one copy kept.
     [Fact]
     public void OwnRules_DuplicateAndBlankRefused()
