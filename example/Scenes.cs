@@ -251,7 +251,7 @@ public static class Scenes
 		Add<Text>(Btn(gag, "btn_gage", f._showGag).transform, "Text");
 		Btn(gag, "btn_nextAfterForfeit", f._showGag, f._showFirstRound);
 		settings = Node(play, "settings", false);
-		Leaves<Text>(ui, Btn(settings.transform, "btn_newGame", f._resetGame, f._HideSettings, () => settings.SetActive(false)).transform, "txt_newGame");
+		Leaves<Text>(ui, Btn(settings.transform, "btn_newGame", f._resetGame, f._showFirstRound, f._HideSettings, () => settings.SetActive(false)).transform, "txt_newGame");
 		Leaves<Text>(ui, Btn(settings.transform, "btn_restore").transform, "txt_restorePurchases");
 		Leaves<Text>(ui, Btn(settings.transform, "btn_back", f._HideSettings, () => settings.SetActive(false)).transform, "txt_backButton3");
 

@@ -811,6 +811,7 @@ public class Functionality : MonoBehaviour {
 		PlayerPrefs.SetInt ("PlayerNumber", 1);
 		uiSetup.turnPerAll = 0;
 		uiSetup.turnPerPlayer = 0;
+		uiSetup.round = 1;
 
 		// Reset list
 		uiSetup.myOwnDares = new List<string> ();

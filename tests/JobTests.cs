@@ -148,6 +148,24 @@ public class JobTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("PlayerNumber"));
     }
 
+    // New game on the second player's turn in round 2: the play screen starts again on player 1, "1st", scores 0.
+    [Fact]
+    public void Settings_NewGameShowsTheFirstPlayerAndRound()
+    {
+        Launch();
+        StartGame("Alice", "Bob");
+        Turn("truth", "done");
+        Turn("truth", "done");
+        Turn("truth", "done");
+        Run("wait 1");
+        Assert.Equal("Bob", Text(Play + "txt_name"));
+        Assert.Equal("2nd", Text(Play + "txt_roundNo"));
+        Run("click " + Play + "btn_settings", "wait 0.6", "click " + Play + "settings/btn_newGame", "wait 1");
+        Assert.Equal("Alice", Text(Play + "txt_name"));
+        Assert.Equal("1st", Text(Play + "txt_roundNo"));
+        Assert.Equal(new[] { 0, 0 }, UI.playerScore);
+    }
+
     // Job 10: Valentine pack bought: pack button done, popup on play, play all merges, Valentine only replaces.
     [Fact]
     public void Packs_ValentinePopupPlayAllOrValentineOnly()
