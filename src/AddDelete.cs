@@ -441,6 +441,7 @@ public class AddDelete : MonoBehaviour {
                     File.WriteAllLines(fileNameD, temp);
                 }
                 gameManager._addRemoveARule(oldChallenge, !isD, true);
+                (isD ? gameManager.myOwnTruths : gameManager.myOwnDares).Remove(oldChallenge);
 
                 //add the new one.
                 if (truthSide.GetComponent<Image>().enabled)
@@ -489,6 +490,8 @@ public class AddDelete : MonoBehaviour {
                         temp[i] = LeaderboardRules.instance.addARule_panel.transform.Find("panel_addARule").Find("InputField").GetComponent<InputField>().text;
                         gameManager._addRemoveARule(oldChallenge, isD, true);
                         gameManager._addRemoveARule(temp[i], isD, false);
+                        (isD ? gameManager.myOwnDares : gameManager.myOwnTruths).Remove(oldChallenge);
+                        (isD ? gameManager.myOwnDares : gameManager.myOwnTruths).Add(temp[i]);
                     }
                 }
 

@@ -97,6 +97,7 @@ public class Advertisement : MonoBehaviour
 	
 	public void _showRewardedVideo(int rewardT = 0)
 	{
+	   this.rewardT = rewardT;
 	   // Unlike banners and interstitials, no purchase or connectivity check is made here.
 	   if (!Enhance.IsRewardedAdReady("NEUTRAL"))
 	   {
@@ -168,10 +169,11 @@ public class Advertisement : MonoBehaviour
 		 // isOnline is static and starts false, so banners and interstitials stay suppressed until
 		 // the first ping completes.
 		 isOnline = !adobeRequest.isNetworkError;
+		 adobeRequest.Dispose();
 		 
 		yield return new WaitForSeconds(pingInterval);
-		// Each cycle waits pingInterval seconds, then starts a new Ping and waits on it, so checks
+		// Each cycle waits pingInterval seconds, then starts a new Ping and ends, so checks
 		// repeat while this object is active.
-		yield return StartCoroutine(Ping());
+		StartCoroutine(Ping());
 	}
 }

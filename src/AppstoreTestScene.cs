@@ -6,8 +6,8 @@ public class AppstoreTestScene : MonoBehaviour {
 	public string m_appID_Android = "YOUR_ANDROID_APP_ID";
 	
 	/// <summary>
-	/// Only "ViewApp" is handled. Outside the editor it opens the Android ID on every platform; in
-	/// the editor it only logs.
+	/// Only "ViewApp" is handled. Outside the editor it opens the iOS ID on iOS and the Android ID
+	/// elsewhere; in the editor it only logs.
 	/// </summary>
 	public void OnButtonClick( string buttonName ) {
 		//--------------------------------------------------------------------------------
@@ -18,7 +18,11 @@ public class AppstoreTestScene : MonoBehaviour {
 			if (!Application.isEditor) {
 			
 				// view an app
+#if UNITY_IOS
+				Singleton<AppstoreHandler>.Instance.openAppInStore( m_appID_IOS );
+#else
 				Singleton<AppstoreHandler>.Instance.openAppInStore( m_appID_Android );
+#endif
 			}
 			else {
 				Debug.Log( "AppstoreTestScene:: Cannot view app in Editor." );

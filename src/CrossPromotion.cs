@@ -139,8 +139,9 @@ public class CrossPromotion : MonoBehaviour
 
 			print( "z" );
 			// The weighted pick and the icon download run only when more than three apps remain
-			// after filtering. Otherwise the whole panel is hidden.
-			if( links.Count > 3 )
+			// after filtering and at least three of them can be drawn (rank not 0, at most 5).
+			// Otherwise the whole panel is hidden.
+			if( links.Count > 3 && links.FindAll( link => link.Rank != 0 && link.Rank <= 5 ).Count >= 3 )
 			{
 				print( "a" );
 				ChooseRate();
@@ -262,6 +263,7 @@ public class CrossPromotion : MonoBehaviour
 	private void ChooseRate()
 	{
 		int indexArray = 0;
+		ranks = new List<int>();
 
 		if( links.Count >= 3 )
 		{

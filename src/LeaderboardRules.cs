@@ -47,7 +47,7 @@ public class LeaderboardRules : MonoBehaviour
 		Advertisement.instance._hideBanner();
 		addedRules_panel.transform.parent.gameObject.SetActive(false);
 
-		addARule_panel.transform.parent.gameObject.SetActive(true);
+		addARule_panel.transform.parent.gameObject.SetActive(false);
 
 		leaderboardPanel.SetActive(false);
 		noRules_panel.SetActive(false);

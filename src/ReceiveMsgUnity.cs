@@ -38,11 +38,12 @@ public class ReceiveMsgUnity : MonoBehaviour {
 		currentImageStatus = imagePath;
 		imagePath = Application.persistentDataPath + "/Test.jpg";
 		
-		byte[] imageBytes = File.ReadAllBytes(imagePath);
+		byte[] imageBytes = File.Exists(imagePath) ? File.ReadAllBytes(imagePath) : null;
 
 		if (imageBytes == null)
 		{
 			currentImageStatus = "Please Try Again To Laod Image";
+			return;
 		}
 		texture2D.LoadImage(imageBytes);
 

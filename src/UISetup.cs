@@ -1141,9 +1141,9 @@ print(turnPerPlayer);
 			List<Transform> users2 = new List<Transform>();
 			 for (int i = 0; i < user_content.childCount; i++)
                 {
-						// Destroy runs at the end of the frame, so this list can still include the
-						// removed panel.
-						if (user_content.GetChild(i).name.Equals("USER"))
+						// Destroy runs at the end of the frame, so the removed panel is still a child
+						// and is left out here.
+						if (user_content.GetChild(i).name.Equals("USER") && user_content.GetChild(i) != tempPlayer)
 						{
                         users2.Add(user_content.GetChild(i));
 						}

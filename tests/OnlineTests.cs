@@ -17,7 +17,7 @@ public class OnlineTests : GameTest, IClassFixture<Server>
 
     static string[] Promoted() => new[] { 1, 2, 3 }.Select(i => Text(Promotion + "/app" + i + "/txt_name")).OrderBy(s => s).ToArray();
 
-    // Job 6: ping answered: rewarded video, banner on players screen, interstitial on 11th pick, banner hidden at home.
+    // Job 6: ping answered: rewarded video, banner on players screen, trial offer, interstitial on 11th pick, banner hidden at home.
     [Fact]
     public void Ads_BannerRewardedInterstitialAndHiddenAtHome()
     {
@@ -28,6 +28,7 @@ public class OnlineTests : GameTest, IClassFixture<Server>
         StartGame();
         Assert.Contains("Enhance.ShowBannerAdWithPosition(BOTTOM)", Output);
         Turns(10);
+        Assert.True(Active("Canvas/popUpTryFree"));
         Assert.DoesNotContain("Enhance.ShowInterstitialAd", Output);
         Turn("truth");
         Assert.Contains("Enhance.ShowInterstitialAd(default)", Output);
@@ -100,7 +101,7 @@ public class OnlineTests : GameTest, IClassFixture<Server>
         Assert.Contains("OpenURL https://www.facebook.com/sylavik\nOpenURL twitter://user?user_id=TWITTER_USER_ID\nOpenURL https://www.twitter.com/sylavik\n", Output);
     }
 
-    // The pick skips rank-0, installed and id-less apps; three or fewer hides it; installed Facebook opens its app.
+    // The pick skips rank-0, installed and id-less apps; three or fewer, or fewer than three ranked, hides it; installed Facebook opens its app.
     [Fact]
     public void CrossPromotion_PickSkipsRankZeroInstalledAndIdlessApps()
     {
@@ -115,6 +116,9 @@ public class OnlineTests : GameTest, IClassFixture<Server>
         Assert.Contains("OpenURL fb://page/FACEBOOK_PAGE_ID", Output);
         Phone("English", "reachable", "com.sylavik.cardtower,com.sylavik.wordhunt", server.Address);
         Run("call " + Promotion + " CrossPromotion.dataFromJSon");
+        Assert.False(Active(Promotion));
+        Phone("English", "reachable", "com.sylavik.cardtower,com.sylavik.calmsudoku,com.sylavik.minigolf", server.Address);
+        Launch();
         Assert.False(Active(Promotion));
     }
 }

@@ -82,14 +82,16 @@ public class RuleTests : GameTest
         Assert.Equal(pool.OrderBy(s => s), shown.Skip(pool.Count).OrderBy(s => s));
     }
 
-    // With one own truth, twenty truth turns all return and the own truth comes up.
-    [Fact]
-    public void Turns_OwnTruthComesUp()
+    // With one own truth or dare, twenty turns all return and the own rule comes up.
+    [Theory]
+    [InlineData("truth")]
+    [InlineData("dare")]
+    public void Turns_OwnRuleComesUp(string side)
     {
-        File.WriteAllText(Path.Combine(Data, "truth.txt"), "Tell your best joke\n");
+        File.WriteAllText(Path.Combine(Data, side + ".txt"), "Tell your best joke\n");
         Launch();
         StartGame();
-        var shown = Turns(20);
+        var shown = Turns(20, side);
         Assert.Equal(20, shown.Count(s => s.Length > 0));
         Assert.Contains("Tell your best joke", shown);
     }
@@ -166,6 +168,7 @@ public class RuleTests : GameTest
         Assert.Equal("Dance now", Text(Rules + "addedRules_panel/ScrollView/content/contentBlue(Clone)/txt_content"));
         Assert.Contains("Dance now", UI.dare);
         Assert.Contains("Dance now", UI.myOwnDares);
+        Assert.Empty(UI.myOwnTruths);
     }
 
     // Editing a rule on its own side changes what comes up in play: the new text, never the old one.
@@ -177,6 +180,7 @@ public class RuleTests : GameTest
         AddRule("Hum");
         Run("click " + Row + "btn_edit", "wait 0.5", "type " + Form + "InputField Hum a tune", "click " + Form + "img_done");
         Assert.Equal(new[] { "Hum a tune" }, Lines("truth.txt"));
+        Assert.Equal(new[] { "Hum a tune" }, UI.myOwnTruths);
         Run("click " + Rules + "addedRules_panel/btn_back");
         var shown = Turns(14);
         Assert.DoesNotContain("Hum", shown);

@@ -132,7 +132,7 @@ namespace UnityEngine
 namespace UnityEngine.Networking
 {
 	/// <summary>A GET made when SendWebRequest is called; yield the operation it returns.</summary>
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		public UnityWebRequest(string url)
 		{
@@ -155,6 +155,11 @@ namespace UnityEngine.Networking
 			error = reply.error;
 			isDone = true;
 			return new UnityWebRequestAsyncOperation(this);
+		}
+
+		/// <summary>The answer is read whole in SendWebRequest, so there is nothing left to release.</summary>
+		public void Dispose()
+		{
 		}
 	}
 
