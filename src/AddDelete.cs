@@ -225,7 +225,7 @@ public class AddDelete : MonoBehaviour {
             {
                 if (temp[i] != null && !temp[i].Equals(string.Empty))
                 {
-                    editedFile.Add(string.Empty + temp[i]);
+                    editedFile.Add(temp[i]);
                 }
             }
 
@@ -259,10 +259,7 @@ public class AddDelete : MonoBehaviour {
         }
 
         //lets load the table
-        string file = string.Empty;
-        
-            file = fileNameD;
-        
+        string file = fileNameD;
 
         StreamReader reader = new StreamReader(file);
         string line = reader.ReadLine();
@@ -272,7 +269,7 @@ public class AddDelete : MonoBehaviour {
             GameObject go_Challenge = Instantiate(contentBlue, transform.position, Quaternion.identity);
             go_Challenge.transform.Find("txt_content").GetComponent<Text>().text = line;
             go_Challenge.transform.SetParent(challengeParent.transform);
-            go_Challenge.gameObject.SetActive(true);
+            go_Challenge.SetActive(true);
             // SetParent keeps world scale by default, so local scale is reset to 1 under the
             // scaled canvas.
             go_Challenge.GetComponent<RectTransform>().localScale = Vector3.one;
@@ -292,7 +289,7 @@ public class AddDelete : MonoBehaviour {
             GameObject go_Challenge = Instantiate(contentRed, transform.position, Quaternion.identity);
             go_Challenge.transform.Find("txt_content").GetComponent<Text>().text = line;
             go_Challenge.transform.SetParent(challengeParent.transform);
-            go_Challenge.gameObject.SetActive(true);
+            go_Challenge.SetActive(true);
             go_Challenge.GetComponent<RectTransform>().localScale = Vector3.one;
             challengeParent.GetComponentInParent<ScrollRect>().velocity = new Vector2(0, 10000);
             line = reader.ReadLine();
@@ -391,7 +388,7 @@ public class AddDelete : MonoBehaviour {
                     {
                         if (temp[i] != null && !temp[i].Equals(string.Empty))
                         {
-                            editedFile.Add(string.Empty + temp[i]);
+                            editedFile.Add(temp[i]);
                         }
                     }
 
@@ -425,7 +422,7 @@ public class AddDelete : MonoBehaviour {
                     {
                         if (temp[i] != null && !temp[i].Equals(string.Empty))
                         {
-                            editedFile.Add(string.Empty + temp[i]);
+                            editedFile.Add(temp[i]);
                         }
                     }
 
@@ -500,7 +497,7 @@ public class AddDelete : MonoBehaviour {
                 {
                     if (temp[i] != null && !temp[i].Equals(string.Empty))
                     {
-                        editedFile.Add(string.Empty + temp[i]);
+                        editedFile.Add(temp[i]);
                     }
                 }
 
@@ -552,7 +549,7 @@ public class AddDelete : MonoBehaviour {
 			string url = string.Format("http://sylavik.example/Carousel/addToDatabase.php?" +
 				"language={0}" +
 				"&type={1}" +
-				"&info={2}",string.Empty + gameManager.language,string.Empty + typeString, string.Empty + WWW.EscapeURL(info));
+				"&info={2}",gameManager.language, typeString, WWW.EscapeURL(info));
 
 			print(url);
 			WWW connect = new WWW(url);

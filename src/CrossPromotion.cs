@@ -119,10 +119,8 @@ public class CrossPromotion : MonoBehaviour
 				link.DownloadGamesroom = mJSObj[ language ][ i ][ "gamesroom" ].ToString();
 				link.Points = mJSObj[ language ][ i ][ "points" ].ToString();
 
-				string id = string.Empty;
-				id = link.BundelIdA;
 				// Apps already installed on the device are left out of the candidate list.
-				if( _CheckIfAppInstalled( id ) )
+				if( _CheckIfAppInstalled( link.BundelIdA ) )
 				{
 				}
 				else

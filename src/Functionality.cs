@@ -101,12 +101,10 @@ public class Functionality : MonoBehaviour {
 	/// </summary>
 	public void _chooseJsonVal()
 	{
-		List<string> thru = new List<string> ();
 		// Valentine-only mode replaces both lists outright, so earlier questions are dropped
 		// rather than merged.
-		thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Verites_Valentine", "verites", "hot");
-		List<string> dare = new List<string> ();
-		dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Actions_Valentine", "actions", "hot");
+		List<string> thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Verites_Valentine", "verites", "hot");
+		List<string> dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Actions_Valentine", "actions", "hot");
 
 		uiSetup.thruth = new List<string>();
 		uiSetup.dare = new List<string> ();
@@ -128,8 +126,7 @@ public class Functionality : MonoBehaviour {
 		// that pack is bought; Contains keeps a question from being added twice.
 		if (uiSetup.versionNo == 1 && PlayerPrefs.GetInt("Valentine2017", 0) == 1)
 		{
-			List<string> thru = new List<string> ();
-			thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Verites_Valentine", "verites", "hot");
+			List<string> thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Verites_Valentine", "verites", "hot");
 		
 			foreach (string t in thru)
 			{
@@ -137,8 +134,7 @@ public class Functionality : MonoBehaviour {
 					uiSetup.thruth.Add (t);
 			}
 
-			List<string> dare = new List<string> ();
-			dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Actions_Valentine", "actions", "hot");
+			List<string> dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/hot/valentine/Actions_Valentine", "actions", "hot");
 		
 			foreach (string d in dare)
 			{
@@ -154,8 +150,7 @@ public class Functionality : MonoBehaviour {
 		if (uiSetup.versionNo == 0 && PlayerPrefs.GetInt("ExtraPack2017", 0) == 1)
 		{
 			// Add to truth List
-			List<string> thru = new List<string> ();
-			thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/family/extra/extra_pack_verites", "extra_verites", "normal");
+			List<string> thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/family/extra/extra_pack_verites", "extra_verites", "normal");
 
 			foreach (string t in thru)
 			{
@@ -164,8 +159,7 @@ public class Functionality : MonoBehaviour {
 			}
 
 			// Add to dare list
-			List<string> dare = new List<string> ();
-			dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/family/extra/extra_pack_actions", "extra_actions", "normal");
+			List<string> dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/family/extra/extra_pack_actions", "extra_actions", "normal");
 
 			foreach (string d in dare)
 			{
@@ -178,8 +172,7 @@ public class Functionality : MonoBehaviour {
 		if (uiSetup.versionNo == 2 && PlayerPrefs.GetInt("ExtraPack2017", 0) == 1)
 		{
 			// Add to truth List
-			List<string> thru = new List<string> ();
-			thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/picole/patrick_verites", "verites", "fiesta");
+			List<string> thru = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/picole/patrick_verites", "verites", "fiesta");
 
 			foreach (string t in thru)
 			{
@@ -188,8 +181,7 @@ public class Functionality : MonoBehaviour {
 			}
 
 			// Add to dare list
-			List<string> dare = new List<string> ();
-			dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/picole/patrick_actions", "actions", "fiesta");
+			List<string> dare = ReturnJSON.ReadingJSon ("JSON/" + uiSetup.language + "/picole/patrick_actions", "actions", "fiesta");
 
 			foreach (string d in dare)
 			{
@@ -221,8 +213,8 @@ public class Functionality : MonoBehaviour {
 		{
 			// Runs from Update every frame, so the home button swaps to its bought state as soon
 			// as either purchase flag is set.
-			uiSetup.transform.GetComponent<Functionality> ()._Home.transform.Find ("btn_packVal").gameObject.SetActive (false);
-			uiSetup.transform.GetComponent<Functionality> ()._Home.transform.Find ("btn_packValDONE").gameObject.SetActive (true);
+			_Home.transform.Find ("btn_packVal").gameObject.SetActive (false);
+			_Home.transform.Find ("btn_packValDONE").gameObject.SetActive (true);
 		}
 	}
 

@@ -29,7 +29,6 @@ public class LanguageJSON : MonoBehaviour
 	{
 		translations = new List<string>();
 		JsonData jsonData = JsonMapper.ToObject(jsonString);
-		ReturnJSON tempLanguage = new ReturnJSON();
 		// Same layout as ReturnJSON: an array under the language key, reading the languageShort
 		// field of each entry.
 		for(var i = 0; i < jsonData[key1].Count; i++)

@@ -14,7 +14,6 @@ public class OtherGames : MonoBehaviour
 
 	void Start()
 	{
-		links = new List<string>();
 		// links is indexed by position: French entries are at 0 to 2 and English at 3 to 5,
 		// following the comments below.
 		links = ReturnJSON.ReadingJSon("JSON/All/links", "ANDROID", "ALL");

@@ -26,7 +26,6 @@ public class ReturnJSON : MonoBehaviour
 	{
 		fiesta = new List<string>();
 		JsonData jsonData = JsonMapper.ToObject(jsonString);
-		ReturnJSON tempLanguage = new ReturnJSON();
 		// Expects key1 to hold an array of objects, each with a key2 field. A missing key or a
 		// file that fails to load makes this throw.
 		for(var i = 0; i < jsonData[key1].Count; i++)

@@ -50,7 +50,7 @@ public class Subscription : MonoBehaviour
 			txt_PrivacyPolicy.text = "Politique de confidentialité";
 		}
 		
-		float toSubtract = btn_start.GetComponent<RectTransform>().rect.height;
+		float toSubtract = btn_start.rect.height;
 		// The box named _subscriptionBoxP places the terms 80 units lower than the start button's
 		// height alone would.
 		if(gameObject.name.Equals("_subscriptionBoxP"))
@@ -58,10 +58,10 @@ public class Subscription : MonoBehaviour
 			toSubtract+=80;
 		}
 		sv_terms.anchoredPosition = new Vector2(sv_terms.anchoredPosition.x,btn_start.anchoredPosition.y-toSubtract);
-		float toSubstractStatus = btn_restore.GetComponent<RectTransform> ().localPosition.y - sv_terms.GetComponent<RectTransform> ().localPosition.y+30;
+		float toSubstractStatus = btn_restore.localPosition.y - sv_terms.localPosition.y+30;
 		// Overrides the computed value, so the terms view is always 200 units tall.
 		toSubstractStatus = -200;
-		sv_terms.GetComponent<RectTransform> ().sizeDelta = new Vector2(sv_terms.sizeDelta.x,-toSubstractStatus);
+		sv_terms.sizeDelta = new Vector2(sv_terms.sizeDelta.x,-toSubstractStatus);
 
 		// Resource names are built as prefix + language + platform, for example txt_rulesFrA.
 		string platform = "A";

@@ -220,8 +220,7 @@ public class UISetup : MonoBehaviour {
     {
         myOwnDares = new List<string>();
         myOwnTruths = new List<string>();
-        string filePath = string.Empty;
-        filePath = Application.persistentDataPath + "/dare.txt";			//Data path
+        string filePath = Application.persistentDataPath + "/dare.txt";			//Data path
         // Creates the file empty on first run so the StreamReader below always has something to
         // open; an empty file adds no rules.
         if (!File.Exists(filePath)) File.CreateText(Application.persistentDataPath + "/dare.txt").Dispose();
@@ -344,7 +343,6 @@ public class UISetup : MonoBehaviour {
         // and colors; a new game starts with the first player.
         PlayerPrefs.SetInt("PlayerNumber", 1);
         //Load JSONS for translation
-        translations = new List<string>();
         if (language.Equals(languageOptions[1]))
             translations = LanguageJSON.ReadingJSon("JSON/ALL/translations", "french", "FR");
         else translations = LanguageJSON.ReadingJSon("JSON/ALL/translations", "english", "EN");
@@ -468,8 +466,7 @@ public class UISetup : MonoBehaviour {
 		btn_SharewithFriends.transform.Find("Text").GetComponent<Text>().text = "" + translations[56];
 
 		//Changes the Button play's text color
-		Color temp2 = hexToColor(colorForThisGame);
-		btn_play.transform.Find("Text").GetComponent<Text>().color = temp2;
+		btn_play.transform.Find("Text").GetComponent<Text>().color = hexToColor(colorForThisGame);
         error2ButtonTitle.text = "" + translations[50];
         error2ButtonMessage.text = "" + translations[51];
         error2ButtonYes.text = "" + translations[30];
@@ -876,14 +873,12 @@ print(turnPerPlayer);
     {
         //FIRST CLONE PLAYER!
         GameObject addButton = null;
-        int usersForTune = 0;
         List<GameObject> users = new List<GameObject>();
         for (int i = 0; i < user_content.childCount; i++)
         {
             if (!(user_content.GetChild(i).name.Equals("ADDUser")))
             {
                 users.Add(user_content.GetChild(i).gameObject);
-                usersForTune++;
             }
             else
             {
@@ -925,8 +920,7 @@ print(turnPerPlayer);
             }
 
         }
-        GameObject tempUserPanel;
-        tempUserPanel = Instantiate(userPanel, transform.position, Quaternion.identity);
+        GameObject tempUserPanel = Instantiate(userPanel, transform.position, Quaternion.identity);
         tempUserPanel.name = "USER";
         
         if (language.Equals("FR"))
@@ -1012,29 +1006,24 @@ print(turnPerPlayer);
         foreach (Transform user in users)
         {
             i2++;
-            string changeInfo = user.transform.transform.Find("Text").transform.GetComponent<Text>().text;
+            string changeInfo = user.Find("Text").GetComponent<Text>().text;
             changeInfo = changeInfo.Trim();
             // A blank name is replaced below with the lowest "Player n" that is not already typed
             // into any field, and that name is also written into the first empty field.
             if (!changeInfo.Equals(string.Empty))
             {
-                playerName.Add(user.transform.transform.Find("Text").transform.GetComponent<Text>().text);
+                playerName.Add(user.Find("Text").GetComponent<Text>().text);
                 playerScore.Add(0);
             }
             else
             {
               
-                int i3 = 0;
                 List<GameObject> users2 = new List<GameObject>();
                 for (int i = 0; i < user_content.childCount; i++)
                 {
                     if (!(user_content.GetChild(i).name.Equals("ADDUser")))
                     {
                         users2.Add(user_content.GetChild(i).gameObject);
-                    }
-                    else
-                    {
-                        i3 = i;
                     }
                 }
                 List<string> names2 = new List<string>();
@@ -1077,7 +1066,6 @@ print(turnPerPlayer);
                     }
                 }
             }
-                changeInfo = "Player " + nPlayer;
                 playerName.Add("Player " + nPlayer);
                 playerScore.Add(0);
             }
@@ -1151,11 +1139,11 @@ print(turnPerPlayer);
                 
 			foreach (Transform user in users2)
 			 {
-				string changeInfo = user.transform.transform.Find("InputField").transform.Find("Text").transform.GetComponent<Text>().text;
+				string changeInfo = user.Find("InputField").Find("Text").GetComponent<Text>().text;
 				changeInfo = changeInfo.Trim();
 				if (!changeInfo.Equals(string.Empty))
 				{
-					names2.Add(user.transform.transform.Find("InputField").transform.Find("Text").transform.GetComponent<Text>().text);
+					names2.Add(user.Find("InputField").Find("Text").GetComponent<Text>().text);
 					playerImages2.Add(user.transform.Find("user_picture").GetComponent<Image>().sprite);
 					
 				}
