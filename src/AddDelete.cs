@@ -85,7 +85,7 @@ public class AddDelete : MonoBehaviour {
     /// </summary>
     public int _checkHowManyTorD()
     {
-        int myOwnTruths = 0;
+        int count = 0;
         StreamReader reader = new StreamReader(fileNameD);
         string line = reader.ReadLine();
 
@@ -93,7 +93,7 @@ public class AddDelete : MonoBehaviour {
         {
             line = reader.ReadLine();
 
-            myOwnTruths++;
+            count++;
         }
         reader.Close();
 
@@ -102,10 +102,10 @@ public class AddDelete : MonoBehaviour {
         while (line != null)
         {
             line = reader.ReadLine();
-            myOwnTruths++;
+            count++;
         }
         reader.Close();
-        return myOwnTruths;
+        return count;
     }
 
     /// <summary>
@@ -232,9 +232,9 @@ public class AddDelete : MonoBehaviour {
             temp = new string[editedFile.Count];
 
             int count = 0;
-            foreach (string bla in editedFile)
+            foreach (string line in editedFile)
             {
-                temp[count] = bla;
+                temp[count] = line;
                 count++;
             }
 
@@ -395,9 +395,9 @@ public class AddDelete : MonoBehaviour {
                     temp = new string[editedFile.Count];
 
                     int count = 0;
-                    foreach (string bla in editedFile)
+                    foreach (string line in editedFile)
                     {
-                        temp[count] = bla;
+                        temp[count] = line;
                         count++;
                     }
 
@@ -429,9 +429,9 @@ public class AddDelete : MonoBehaviour {
                     temp = new string[editedFile.Count];
 
                     int count = 0;
-                    foreach (string bla in editedFile)
+                    foreach (string line in editedFile)
                     {
-                        temp[count] = bla;
+                        temp[count] = line;
                         count++;
                     }
 
@@ -504,9 +504,9 @@ public class AddDelete : MonoBehaviour {
                 temp = new string[editedFile.Count];
 
                 int count = 0;
-                foreach (string bla in editedFile)
+                foreach (string line in editedFile)
                 {
-                    temp[count] = bla;
+                    temp[count] = line;
                     count++;
                 }
 

@@ -50,7 +50,7 @@ public class Advertisement : MonoBehaviour
 	}
 
 	public static bool isOnline;
-	UnityEngine.Networking.UnityWebRequest adobeRequest;
+	UnityEngine.Networking.UnityWebRequest pingRequest;
 	public void _showBanner()
 	{
 		if (!canShow() || !isOnline)
@@ -164,12 +164,12 @@ public class Advertisement : MonoBehaviour
 	
 	IEnumerator Ping()
 	{
-		adobeRequest = new UnityEngine.Networking.UnityWebRequest("http://www.google.com");
-		 yield return adobeRequest.SendWebRequest();
+		pingRequest = new UnityEngine.Networking.UnityWebRequest("http://www.google.com");
+		 yield return pingRequest.SendWebRequest();
 		 // isOnline is static and starts false, so banners and interstitials stay suppressed until
 		 // the first ping completes.
-		 isOnline = !adobeRequest.isNetworkError;
-		 adobeRequest.Dispose();
+		 isOnline = !pingRequest.isNetworkError;
+		 pingRequest.Dispose();
 		 
 		yield return new WaitForSeconds(pingInterval);
 		// Each cycle waits pingInterval seconds, then starts a new Ping and ends, so checks

@@ -379,9 +379,9 @@ public class CrossPromotion : MonoBehaviour
 
 	public void _tweetButton()
 	{
-		float time1 = Time.timeSinceLevelLoad;
+		float startTime = Time.timeSinceLevelLoad;
 		Application.OpenURL( "twitter://user?user_id=TWITTER_USER_ID" );
-		if( ( Time.timeSinceLevelLoad - time1 ) <= 1 ) // app not installed
+		if( ( Time.timeSinceLevelLoad - startTime ) <= 1 ) // app not installed
 		{
 			Application.OpenURL( "https://www.twitter.com/sylavik" );
 		}

@@ -873,9 +873,9 @@ public class Functionality : MonoBehaviour {
 		{
 			DateTime dateValue = Convert.ToDateTime(PlayerPrefs.GetString("initialTime", string.Empty));
 
-			DateTime dateValue1 = DateTime.Now;
+			DateTime now = DateTime.Now;
 
-			TimeSpan timeSpan = dateValue1 - dateValue;
+			TimeSpan timeSpan = now - dateValue;
 
 			int result = (int)(timeSpan).TotalSeconds;
 
@@ -886,41 +886,41 @@ public class Functionality : MonoBehaviour {
 			{
 				result = result - (3600);
 
-				int time1 = (result / 3600);
-				result = result - ((time1) * 3600);
-				int time2 = (result / 60);
-				result = result - ((time2) * 60);
+				int hours = (result / 3600);
+				result = result - ((hours) * 3600);
+				int minutes = (result / 60);
+				result = result - ((minutes) * 60);
 
-				if (time1 < 0)
+				if (hours < 0)
 				{
-					time1 = -time1;
+					hours = -hours;
 				}
-				if (time2 < 0)
+				if (minutes < 0)
 				{
-					time2 = -time2;
+					minutes = -minutes;
 				}
 				if (result < 0)
 				{
 					result = -result;
 				}
 
-				string val1 = string.Empty;
-				string val2 = string.Empty;
-				string val3 = string.Empty;
-				if (time1 < 10)
+				string hoursPadding = string.Empty;
+				string minutesPadding = string.Empty;
+				string secondsPadding = string.Empty;
+				if (hours < 10)
 				{
-					val1 = "0";
+					hoursPadding = "0";
 				}
-				if (time2 < 10)
+				if (minutes < 10)
 				{
-					val2 = "0";
+					minutesPadding = "0";
 				}
 				if (result < 10)
 				{
-					val3 = "0";
+					secondsPadding = "0";
 				}
 
-				time = val2 + time2 + " m : " + val3 + result + " s";
+				time = minutesPadding + minutes + " m : " + secondsPadding + result + " s";
 			}
 			else
 			{

@@ -42,7 +42,7 @@ public class LocalLeaderboard : MonoBehaviour
 
 		// Highest score first; OrderByDescending is stable, so tied players keep their setup
 		// order.
-		players = players.OrderByDescending(Players => Players.Score).ToList();
+		players = players.OrderByDescending(player => player.Score).ToList();
 
 		// Unused podium places are dimmed and show an empty name with score 0; with zero players
 		// none of these branches runs and the podium keeps its previous text.

@@ -47,8 +47,8 @@ public class ReceiveMsgUnity : MonoBehaviour {
 		}
 		texture2D.LoadImage(imageBytes);
 
-		Sprite forCube = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
-		playerImage.sprite = forCube;
+		Sprite playerSprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
+		playerImage.sprite = playerSprite;
 	}
 
 	public string CurrentImageStatusGetter()

@@ -5,7 +5,7 @@ using LitJson;
 public class ReturnJSON : MonoBehaviour
 {
 
-	public static List<string> fiesta;
+	public static List<string> entries;
 
 	public static List<string> ReadingJSon(string locationOfFile, string key1, string key2)
 	{
@@ -13,7 +13,7 @@ public class ReturnJSON : MonoBehaviour
 		// static list, which the next call replaces.
 		TextAsset textAsset = Resources.Load<TextAsset>(locationOfFile);
 		ProcessJSON(textAsset.text, key1, key2);
-		return fiesta;
+		return entries;
 	}
 
 	/// <summary>
@@ -24,13 +24,13 @@ public class ReturnJSON : MonoBehaviour
 	/// <param name="key2">Key2 from json tree.</param>
 	private static void ProcessJSON(string jsonString, string key1, string key2)
 	{
-		fiesta = new List<string>();
+		entries = new List<string>();
 		JsonData jsonData = JsonMapper.ToObject(jsonString);
 		// Expects key1 to hold an array of objects, each with a key2 field. A missing key or a
 		// file that fails to load makes this throw.
 		for(var i = 0; i < jsonData[key1].Count; i++)
 		{
-			fiesta.Add(jsonData[key1][i][key2].ToString());
+			entries.Add(jsonData[key1][i][key2].ToString());
 		}
 	}
 }

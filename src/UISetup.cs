@@ -634,10 +634,10 @@ print(turnPerPlayer);
 			string text = string.Empty;
 		try
 		{
-				TextAsset File = Resources.Load<TextAsset>("rules_" + language);
-			if (File != null)
+				TextAsset rulesAsset = Resources.Load<TextAsset>("rules_" + language);
+			if (rulesAsset != null)
 			{
-			using (StreamReader sr = new StreamReader(new MemoryStream(File.bytes)))
+			using (StreamReader sr = new StreamReader(new MemoryStream(rulesAsset.bytes)))
 			{
 				while (!sr.EndOfStream)
 				{
@@ -972,14 +972,14 @@ print(turnPerPlayer);
                 users.Add(user_content.GetChild(i).gameObject);
             }
         }
-        List<string> names2 = new List<string>();
+        List<string> names = new List<string>();
         for (int i = 0; i < users.Count; i++)
         {
-            names2.Add(users[i].transform.Find("Text").GetComponent<Text>().text);
+            names.Add(users[i].transform.Find("Text").GetComponent<Text>().text);
         }
-			for (int i = 0; i < names2.Count; i++)
+			for (int i = 0; i < names.Count; i++)
 			{
-				PlayerPrefs.SetString("player" + (i + 1), names2[i]);
+				PlayerPrefs.SetString("player" + (i + 1), names[i]);
 			
         }
 		
@@ -1002,15 +1002,15 @@ print(turnPerPlayer);
 			if (user_content.GetChild(i).name.Equals("USER"))
 				users.Add(user_content.GetChild(i));
 		}
-        int i2 = 0;
+        int userNumber = 0;
         foreach (Transform user in users)
         {
-            i2++;
-            string changeInfo = user.Find("Text").GetComponent<Text>().text;
-            changeInfo = changeInfo.Trim();
+            userNumber++;
+            string trimmedName = user.Find("Text").GetComponent<Text>().text;
+            trimmedName = trimmedName.Trim();
             // A blank name is replaced below with the lowest "Player n" that is not already typed
             // into any field, and that name is also written into the first empty field.
-            if (!changeInfo.Equals(string.Empty))
+            if (!trimmedName.Equals(string.Empty))
             {
                 playerName.Add(user.Find("Text").GetComponent<Text>().text);
                 playerScore.Add(0);
@@ -1018,25 +1018,25 @@ print(turnPerPlayer);
             else
             {
               
-                List<GameObject> users2 = new List<GameObject>();
+                List<GameObject> panels = new List<GameObject>();
                 for (int i = 0; i < user_content.childCount; i++)
                 {
                     if (!(user_content.GetChild(i).name.Equals("ADDUser")))
                     {
-                        users2.Add(user_content.GetChild(i).gameObject);
+                        panels.Add(user_content.GetChild(i).gameObject);
                     }
                 }
-                List<string> names2 = new List<string>();
-                for (int i = 0; i < users2.Count; i++)
+                List<string> typedNames = new List<string>();
+                for (int i = 0; i < panels.Count; i++)
                 {
-                    names2.Add(users2[i].transform.Find("InputField").GetComponent<InputField>().text);
+                    typedNames.Add(panels[i].transform.Find("InputField").GetComponent<InputField>().text);
                 }
                 bool found = false;
                 int nPlayer = 1;
                 while (found == false)
                 {
                 
-                    if (names2.Contains("Player " + nPlayer))
+                    if (typedNames.Contains("Player " + nPlayer))
                     {
                         nPlayer++;
                     }
@@ -1051,15 +1051,15 @@ print(turnPerPlayer);
             {
                 if (!(user_content.GetChild(i).name.Equals("ADDUser")))
                 {
-                    string changeInfo2 = user_content.GetChild(i).Find("InputField").GetComponent<InputField>().text;
-                    changeInfo2 = changeInfo2.Trim();
+                    string fieldText = user_content.GetChild(i).Find("InputField").GetComponent<InputField>().text;
+                    fieldText = fieldText.Trim();
                     if (first == false)
                     {
-                        if (changeInfo2.Equals(string.Empty))
+                        if (fieldText.Equals(string.Empty))
                         {
                             first = true;
 							user_content.GetChild(i).Find("InputField").GetComponent<InputField>().text = "Player "+ nPlayer;
-							 playerImage.Add(Resources.Load<Sprite>("Sprites/All/players/player" + i2));
+							 playerImage.Add(Resources.Load<Sprite>("Sprites/All/players/player" + userNumber));
                         }
 
 
@@ -1124,39 +1124,39 @@ print(turnPerPlayer);
         Destroy(tempPlayer.gameObject);
 		if(playerName.Count!= 0 )
 		{
-			List<string> names2 = new List<string>();
-			List<Sprite> playerImages2 = new List<Sprite>();
-			List<Transform> users2 = new List<Transform>();
+			List<string> names = new List<string>();
+			List<Sprite> playerImages = new List<Sprite>();
+			List<Transform> users = new List<Transform>();
 			 for (int i = 0; i < user_content.childCount; i++)
                 {
 						// Destroy runs at the end of the frame, so the removed panel is still a child
 						// and is left out here.
 						if (user_content.GetChild(i).name.Equals("USER") && user_content.GetChild(i) != tempPlayer)
 						{
-                        users2.Add(user_content.GetChild(i));
+                        users.Add(user_content.GetChild(i));
 						}
                 }
                 
-			foreach (Transform user in users2)
+			foreach (Transform user in users)
 			 {
-				string changeInfo = user.Find("InputField").Find("Text").GetComponent<Text>().text;
-				changeInfo = changeInfo.Trim();
-				if (!changeInfo.Equals(string.Empty))
+				string trimmedName = user.Find("InputField").Find("Text").GetComponent<Text>().text;
+				trimmedName = trimmedName.Trim();
+				if (!trimmedName.Equals(string.Empty))
 				{
-					names2.Add(user.Find("InputField").Find("Text").GetComponent<Text>().text);
-					playerImages2.Add(user.transform.Find("user_picture").GetComponent<Image>().sprite);
+					names.Add(user.Find("InputField").Find("Text").GetComponent<Text>().text);
+					playerImages.Add(user.transform.Find("user_picture").GetComponent<Image>().sprite);
 					
 				}
 				}
 				 bool found = false;
 					for (int i = PlayerPrefs.GetInt("PlayerNumber", 1) - 1; i < playerName.Count; i++)
 					{
-						for (int i2 = 0; i2 < names2.Count; i2++)
+						for (int i2 = 0; i2 < names.Count; i2++)
 						{
-						  if (found == false&&playerName[i].Equals(names2[i2]))
+						  if (found == false&&playerName[i].Equals(names[i2]))
 							{
 								found = true;
-								if (i2 + 1 <= names2.Count)
+								if (i2 + 1 <= names.Count)
 								{
 									PlayerPrefs.SetInt("PlayerNumber", (i2 + 1));
 								}
@@ -1169,12 +1169,12 @@ print(turnPerPlayer);
 					}
 					for (int i = 0; i < PlayerPrefs.GetInt("PlayerNumber", 1) - 1; i++)
 					{
-						for (int i2 = 0; i2 < names2.Count; i2++)
+						for (int i2 = 0; i2 < names.Count; i2++)
 						{
-							if (found == false && playerName[i].Equals(names2[i2]))
+							if (found == false && playerName[i].Equals(names[i2]))
 							{
 								found = true;
-								if (i2 + 1 <= names2.Count)
+								if (i2 + 1 <= names.Count)
 								{
 									PlayerPrefs.SetInt("PlayerNumber", (i2 + 1));
 								}

@@ -41,15 +41,15 @@ public class adsPrivacyPolicy : MonoBehaviour
 		txt_notice.text = titleString;
 
 
-		TextAsset alphaAsset = (TextAsset)Resources.Load ("txt_textEn", typeof(TextAsset));
-		string alphabetTxt = alphaAsset.text;
+		TextAsset textAsset = (TextAsset)Resources.Load ("txt_textEn", typeof(TextAsset));
+		string textString = textAsset.text;
 		if(Application.systemLanguage == SystemLanguage.French)
 		{
-			alphaAsset = (TextAsset)Resources.Load ("txt_textFr", typeof(TextAsset));
-			alphabetTxt = alphaAsset.text;
+			textAsset = (TextAsset)Resources.Load ("txt_textFr", typeof(TextAsset));
+			textString = textAsset.text;
 		}
 
-		txt_textNotice.text = alphabetTxt;
+		txt_textNotice.text = textString;
 
 
 		// -1 means no answer was stored yet; 0 (refused) and 1 (accepted) both hide the screen.
