@@ -20,7 +20,7 @@ public class JobTests : GameTest
         Assert.InRange(v.y, y - 0.1f, y + 0.1f);
     }
 
-    // Job 1: the splash asks for the subscriber box and loads the game scene.
+    // The splash asks for the subscriber box and loads the game scene.
     [Fact]
     public void Splash_LoadsGameAndAsksForSubscriberBox()
     {
@@ -31,7 +31,7 @@ public class JobTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("ShowSubscriberBox", -1));
     }
 
-    // Job 2: the home screen takes the variant's translations, background, buttons and colour.
+    // The home screen takes the variant's translations, background, buttons and colour.
     [Theory]
     [InlineData("EN", "Family", "Play", "Rules", "Rate us", 0xf78822)]
     [InlineData("FR", "Hot", "Jouer", "Règles", "Note-nous", 0xad1330)]
@@ -46,7 +46,7 @@ public class JobTests : GameTest
         Assert.Equal((Color)new Color32((byte)(colour >> 16), (byte)(colour >> 8), (byte)colour, 255), Find(Home + "btn_play/Text").GetComponent<Text>().color);
     }
 
-    // Job 3: lowest free or saved name, rename by typing and keyboard, remove on yes only, names saved.
+    // Lowest free or saved name, rename by typing and keyboard, remove on yes only, names saved.
     [Fact]
     public void Players_AddRenameRemoveAndSave()
     {
@@ -68,7 +68,7 @@ public class JobTests : GameTest
         Assert.Equal("Bob", PlayerPrefs.GetString("player2"));
     }
 
-    // Job 4: starting fills a blank name with the lowest free "Player n" and shows the play screen.
+    // Starting fills a blank name with the lowest free "Player n" and shows the play screen.
     [Fact]
     public void StartGame_FillsBlankNamesAndShowsPlay()
     {
@@ -82,7 +82,7 @@ public class JobTests : GameTest
         Assert.Equal("Player 2", Text(Play + "txt_name"));
     }
 
-    // Job 5: truth and dare from the pools, done +5, skip -2, next player, random, forfeit, round.
+    // Truth and dare from the pools, done +5, skip -2, next player, random, forfeit, round.
     [Fact]
     public void Turns_TruthDareDoneSkipNextRandomForfeit()
     {
@@ -105,7 +105,7 @@ public class JobTests : GameTest
         Assert.Contains(Text(Round + "txt_up"), UI.thruth.Concat(UI.dare));
     }
 
-    // Job 7: the leaderboard puts the scores in order on the podium and closes.
+    // The leaderboard puts the scores in order on the podium and closes.
     [Fact]
     public void Leaderboard_ShowsScoresSortedOnPodium()
     {
@@ -122,7 +122,7 @@ public class JobTests : GameTest
         Assert.False(Active("Canvas/leaderboardPanel"));
     }
 
-    // Job 9: rules screen, back by button and back key; settings' new game resets scores and turn.
+    // Rules screen, back by button and back key; settings' new game resets scores and turn.
     [Fact]
     public void RulesScreen_BackKeySettingsAndNewGame()
     {
@@ -166,7 +166,7 @@ public class JobTests : GameTest
         Assert.Equal(new[] { 0, 0 }, UI.playerScore);
     }
 
-    // Job 10: Valentine pack bought: pack button done, popup on play, play all merges, Valentine only replaces.
+    // Valentine pack bought: pack button done, popup on play, play all merges, Valentine only replaces.
     [Fact]
     public void Packs_ValentinePopupPlayAllOrValentineOnly()
     {
@@ -202,7 +202,7 @@ public class JobTests : GameTest
         Assert.All(Turns(5), truth => Assert.Contains(truth, basic));
     }
 
-    // Job 11: subscription box in French: texts, file price, rules box, close with an ad, IsFromGame reset on quit.
+    // Subscription box in French: texts, file price, rules box, close with an ad, IsFromGame reset on quit.
     [Fact]
     public void Subscription_BoxTextsRulesCloseAndQuit()
     {
@@ -224,7 +224,7 @@ public class JobTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("IsFromGame", 1));
     }
 
-    // Job 12: consent texts and policy link; accepting is stored, passed on and hides it.
+    // Consent texts and policy link; accepting is stored, passed on and hides it.
     [Fact]
     public void Consent_TextsLinkAndAccept()
     {
@@ -240,7 +240,7 @@ public class JobTests : GameTest
         Assert.Contains("Enhance.ServiceTermsOptIn()", Output);
     }
 
-    // Job 13: rate us opens the store page of the variant.
+    // Rate us opens the store page of the variant.
     [Theory]
     [InlineData("EN", "Family", "truthordare_family")]
     [InlineData("EN", "Picole", "truthordare_drinking")]
@@ -252,7 +252,7 @@ public class JobTests : GameTest
         Assert.Contains(Google + "com.example." + app + "\n", Output);
     }
 
-    // Job 14: other games show the pictures and open the links of the two other variants.
+    // Other games show the pictures and open the links of the two other variants.
     [Theory]
     [InlineData("EN", "Family", "enHot", "enDrink", "truthordare_hot", "truthordare_drinking")]
     [InlineData("FR", "Picole", "frFamily", "frHot", "actionouverite_family", "actionouverite_hot")]
@@ -265,7 +265,7 @@ public class JobTests : GameTest
         Assert.Contains("id=com.sylavik." + app1 + "\n" + Google + "com.sylavik." + app2 + "\n", Output);
     }
 
-    // Job 15: studio cards of the other games, store link, turned by arrow, swipe and on their own.
+    // Studio cards of the other games, store link, turned by arrow, swipe and on their own.
     [Fact]
     public void Slider_CardsDownloadArrowsSwipeAndAutoAdvance()
     {
@@ -283,7 +283,7 @@ public class JobTests : GameTest
         Assert.Equal("ads3", Middle());
     }
 
-    // Job 17: the carousel buttons open three fixed store ids.
+    // The carousel buttons open three fixed store ids.
     [Fact]
     public void Carousel_OpensThreeFixedStoreIds()
     {
@@ -292,7 +292,7 @@ public class JobTests : GameTest
         Assert.Contains("com.sylavik.freecell\n" + Market + "com.janedoe.guessit\n" + Market + "com.sylavik.drinkie\n", Output);
     }
 
-    // Job 18: camera plug-in messages keep the status and load the saved picture.
+    // Camera plug-in messages keep the status and load the saved picture.
     [Fact]
     public void Camera_StatusKeptAndSavedPictureLoaded()
     {
@@ -305,7 +305,7 @@ public class JobTests : GameTest
         Assert.Equal(4, SpriteOf("Canvas/ReceiveMsgUnity/playerImage").texture.width);
     }
 
-    // Job 19: other-games pictures half their grandparent's width; iOS restore button hidden.
+    // Other-games pictures half their grandparent's width; iOS restore button hidden.
     [Fact]
     public void Layout_WidthOfParentAndHideForAndroid()
     {
@@ -314,7 +314,7 @@ public class JobTests : GameTest
         Assert.False(Find(Home + "btn_restoreIOS").activeSelf);
     }
 
-    // Job 20: the DOTween demos move, turn and squash their cubes over game time.
+    // The DOTween demos move, turn and squash their cubes over game time.
     [Fact]
     public void Tweens_BasicsAndSequencesMoveOverTime()
     {
@@ -335,7 +335,7 @@ public class JobTests : GameTest
         Assert.InRange(cube.localScale.y, 0.19f, 0.21f);
     }
 
-    // Job 21: the app-store demo button opens the family edition's store page.
+    // The app-store demo button opens the family edition's store page.
     [Fact]
     public void AppstoreDemo_ViewsAppInStore()
     {
@@ -345,7 +345,7 @@ public class JobTests : GameTest
         Assert.Contains(Market + "com.sylavik.truthordare_family\n", Output);
     }
 
-    // Job 22: the public JSON calls read packs and translations and parse JSON text.
+    // The public JSON calls read packs and translations and parse JSON text.
     [Fact]
     public void PublicCalls_ReadJsonAndParse()
     {

@@ -17,7 +17,7 @@ public class OnlineTests : GameTest, IClassFixture<Server>
 
     static string[] Promoted() => new[] { 1, 2, 3 }.Select(i => Text(Promotion + "/app" + i + "/txt_name")).OrderBy(s => s).ToArray();
 
-    // Job 6: ping answered: rewarded video, banner on players screen, trial offer, interstitial on 11th pick, banner hidden at home.
+    // Ping answered: rewarded video, banner on players screen, trial offer, interstitial on 11th pick, banner hidden at home.
     [Fact]
     public void Ads_BannerRewardedInterstitialAndHiddenAtHome()
     {
@@ -58,7 +58,7 @@ public class OnlineTests : GameTest, IClassFixture<Server>
         Assert.DoesNotContain("Enhance.ShowInterstitialAd", Output);
     }
 
-    // Job 8: own truth trimmed, saved, listed, in the pool, uploaded; an edit on its side rewrites it.
+    // Own truth trimmed, saved, listed, in the pool, uploaded; an edit on its side rewrites it.
     [Fact]
     public void OwnRules_AddUploadListAndEdit()
     {
@@ -77,7 +77,7 @@ public class OnlineTests : GameTest, IClassFixture<Server>
         Assert.Equal("Sing louder", Text(Row + "txt_content"));
     }
 
-    // Job 16: default buttons without the ranking, then three ranked apps with icons and store links; like, tweet.
+    // Default buttons without the ranking, then three ranked apps with icons and store links; like, tweet.
     [Fact]
     public void CrossPromotion_DefaultsThenRankedAppsLikeAndTweet()
     {
