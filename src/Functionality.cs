@@ -877,7 +877,7 @@ public class Functionality : MonoBehaviour {
 
 			TimeSpan timeSpan = now - dateValue;
 
-			int result = (int)(timeSpan).TotalSeconds;
+			int result = (int)timeSpan.TotalSeconds;
 
 			// While under an hour has passed, shows the time left. Example: 600 s elapsed gives
 			// result -3000, so 0 h, 50 m, 0 s, shown as "50 m : 00 s". Negative parts are flipped
